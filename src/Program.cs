@@ -39,9 +39,7 @@ namespace EFML_Runtime
 
             exe.Save(new FileStream("test.era", FileMode.OpenOrCreate));
 
-            // The package path must be the first command-line argument. Without one, args[0]
-            // throws IndexOutOfRangeException before the runtime starts.
-            App app = new App(args[0]);
+            App app = new App(args.Length > 0 ? args[0] : "test.era");
             app.Start();
         }
     }
