@@ -37,7 +37,7 @@ namespace EFML_Runtime
             exe.Strings.Add("de-DE", "<strings><string name='changecolor' value='Auf Blau ändern' /></strings>");
             exe.Strings.Add("en-ZA", "<strings><string name='changecolor' value='Change to blue' /></strings>");
 
-            exe.Save(new FileStream("test.era", FileMode.OpenOrCreate));
+            exe.Save(new FileStream("test.era", FileMode.Create));
 
             App app = new App(args.Length > 0 ? args[0] : "test.era");
             app.Start();
